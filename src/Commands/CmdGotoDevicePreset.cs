@@ -1,0 +1,62 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+using VAPIXProtocol.Properties;
+
+namespace VAPIXProtocol.Commands
+{
+	public class CmdGotoDevicePreset : CmdBase
+	{
+		public CmdGotoDevicePreset(string p, TreeView tvparams)
+			: base(p, tvparams)
+		{
+		}
+
+		public override string GetCommandUri(Control container)
+		{
+			// Stays 1 when no NumericUpDown is present; with more than one, the last one found is
+			// used.
+			int value = 1;
+
+			foreach (Control c in container.Controls)
+			{
+				NumericUpDown ud = c as NumericUpDown;
+
+				if (ud != null)
+				{
+					value = (int)ud.Value;
+				}
+			}
+
+			return "axis-cgi/com/ptz.cgi?" + Command + "=" + value.ToString();
+		}
+
+		public override void CreateUI(Control container)
+		{
+			base.CreateUI(container);
+
+			Label l = new Label();
+			l.AutoSize = true;
+			l.Text = UIResources.LAB_NUMBER;
+			l.Font = new Font("Arial", 9.0f, FontStyle.Bold);
+			container.Controls.Add(l);
+			l.Left = 16;
+			l.Top = (container.Height - l.Height) / 2;
+
+			NumericUpDown ud = new NumericUpDown();
+			ud.Minimum = 1;
+			// The maximum is int.MaxValue, so the (int) cast in GetCommandUri never overflows.
+			ud.Maximum = int.MaxValue;
+			ud.Value = 1;
+			container.Controls.Add(ud);
+			ud.Left = l.Right + 4;
+			// The spinner sits 4 pixels right of the label; Right is only final after the label
+			// was added and auto-sized.
+			ud.Top = (container.Height - ud.Height) / 2;
+		}
+
+		protected override void ReadParams()
+		{
+		}
+	}
+}

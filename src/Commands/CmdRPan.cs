@@ -1,0 +1,61 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+using System.Xml.XPath;
+
+using VAPIXProtocol.Properties;
+
+namespace VAPIXProtocol.Commands
+{
+	public class CmdRPan : CmdBase
+	{
+		public CmdRPan(string p, TreeView tvparams)
+			: base(p, tvparams)
+		{
+		}
+
+		public override string GetCommandUri(Control container)
+		{
+			// Stays 0 without a NumericUpDown; the last spinner in control order wins.
+			int value = 0;
+
+			foreach (Control c in container.Controls)
+			{
+				NumericUpDown ud = c as NumericUpDown;
+
+				if (ud != null)
+				{
+					value = (int)ud.Value;
+				}
+			}
+
+			return "axis-cgi/com/ptz.cgi?" + Command + "=" + value.ToString();
+		}
+
+		public override void CreateUI(Control container)
+		{
+			base.CreateUI(container);
+
+			Label l = new Label();
+			l.AutoSize = true;
+			l.Text = UIResources.LAB_RELPAN;
+			l.Font = new Font("Arial", 9.0f, FontStyle.Bold);
+			container.Controls.Add(l);
+			l.Left = 16;
+			l.Top = (container.Height - l.Height) / 2;
+
+			NumericUpDown ud = new NumericUpDown();
+			// Allows up to one full turn either way, twice the absolute pan range.
+			ud.Minimum = -360;
+			ud.Maximum = 360;
+			ud.Value = 0;
+			container.Controls.Add(ud);
+			ud.Left = l.Right + 4;
+			ud.Top = (container.Height - ud.Height) / 2;
+		}
+
+		protected override void ReadParams()
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace VAPIXProtocol
+{
+    /// <summary>
+    /// Called with the ParamDefinition whose value is to be stored.
+    /// </summary>
+    public delegate void SaveParameter(ParamDefinition pd);
+}
