@@ -8,7 +8,6 @@ using System.Xml;
 using VAPIXProtocol.Commands;
 using VAPIXProtocol.Properties;
 using WatcherCommons.Interfaces;
-using WatcherCommons.Types;
 
 namespace VAPIXProtocol
 {

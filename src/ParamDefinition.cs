@@ -58,6 +58,7 @@ namespace VAPIXProtocol
 			{
 				if (!this.ReadOnly)
 				{
+					this._value = value;
 				}
 			}
 		}
