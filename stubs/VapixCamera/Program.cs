@@ -90,11 +90,7 @@ namespace VapixCamera
 				while (true)
 				{
 					HttpListenerContext context = this._listener.GetContext();
-					string reply;
-					lock (this._definitions)
-					{
-						reply = this.Answer(context.Request, context.Response);
-					}
+					string reply = this.Answer(context.Request, context.Response);
 					Console.WriteLine(context.Request.RawUrl + " -> " + context.Response.StatusCode + " " + (reply.Contains("\n") || reply.Length > 80 ? reply.Length + " bytes" : reply));
 					byte[] bytes = Encoding.UTF8.GetBytes(reply);
 					context.Response.OutputStream.Write(bytes, 0, bytes.Length);
