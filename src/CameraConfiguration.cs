@@ -113,7 +113,8 @@ namespace VAPIXProtocol
 					}
 					// This also runs while loading, so listeners learn the current frame size on
 					// every reload and not only after a save.
-					if (paramDefinition.FullPath.EndsWith("Image.I0.Appearance.Resolution"))
+					// A named resolution such as "D1" has no 'x' and gives no frame size.
+					if (paramDefinition.FullPath.EndsWith("Image.I0.Appearance.Resolution") && paramDefinition.Value.Contains("x"))
 					{
 						string[] strArrays = paramDefinition.Value.Split(new char[] { 'x' });
 						this.CamWidth = strArrays[0];
@@ -234,7 +235,7 @@ namespace VAPIXProtocol
 				}
 				TreeNode node = pd.Node;
 				node.Text = string.Concat(pd.NiceName, " (", pd.Value, ")");
-				if (pd.FullPath.EndsWith("Image.I0.Appearance.Resolution"))
+				if (pd.FullPath.EndsWith("Image.I0.Appearance.Resolution") && pd.Value.Contains("x"))
 				{
 					string[] strArrays = pd.Value.Split(new char[] { 'x' });
 					this.CamWidth = strArrays[0];
@@ -249,12 +250,19 @@ namespace VAPIXProtocol
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message);
-				string uRL1 = this.URL;
-				string slash1 = (this.URL.EndsWith("/") ? "" : "/");
-				// The reply is split on '=' and the second part is taken, so
-				// "Image.I0.Appearance.Resolution=640x480" gives "640x480".
-				string[] strArrays1 = this.RequestCommand(string.Concat(uRL1, slash1, "axis-cgi/param.cgi?action=list&group=", pd.FullPath), 2000).Split(new char[] { '=' });
-				pd.Value = strArrays1[1];
+				try
+				{
+					string uRL1 = this.URL;
+					string slash1 = (this.URL.EndsWith("/") ? "" : "/");
+					// The reply is split at its first '=' and the rest is taken, so
+					// "Image.I0.Appearance.Resolution=640x480" gives "640x480".
+					string[] strArrays1 = this.RequestCommand(string.Concat(uRL1, slash1, "axis-cgi/param.cgi?action=list&group=", pd.FullPath), 2000).Split(new char[] { '=' }, 2);
+					pd.Value = strArrays1[1];
+				}
+				catch (Exception ex1)
+				{
+					MessageBox.Show(ex1.Message);
+				}
 			}
 		}
 
@@ -280,9 +288,13 @@ namespace VAPIXProtocol
 
 		private void CameraConfiguration_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Cancelling keeps the form and its trees alive so it can be shown again.
-			e.Cancel = true;
-			base.Hide();
+			// Cancelling keeps the form and its trees alive so it can be shown again; an
+			// application exit or a Windows shutdown is let through.
+			if (e.CloseReason != CloseReason.ApplicationExitCall && e.CloseReason != CloseReason.WindowsShutDown)
+			{
+				e.Cancel = true;
+				base.Hide();
+			}
 		}
 
 		private void CameraConfiguration_Load(object sender, EventArgs e)

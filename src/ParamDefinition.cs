@@ -375,8 +375,8 @@ namespace VAPIXProtocol
 					foreach (KeyValuePair<string, string> allowedValue in this.AllowedValues)
 					{
 						// Matching is by display text, so the first entry with that text supplies
-						// the raw value.
-						if (allowedValue.Value != comboBox.SelectedItem.ToString())
+						// the raw value. With nothing selected, none matches.
+						if (allowedValue.Value != comboBox.SelectedItem?.ToString())
 						{
 							continue;
 						}

@@ -124,6 +124,21 @@ namespace VAPIXProtocol.Tests
 			Editor<Button>(form).PerformClick();
 			Assert.Equal(new[] { "640x480", "1280x720" }, sizes);
 			Assert.Equal("Resolution (1280x720)", node.Text);
+			// A named resolution gives no frame size; it saves and loads like any other value.
+			Editor<ComboBox>(form).SelectedItem = "D1 (720x576)";
+			Editor<Button>(form).PerformClick();
+			Assert.Equal("Resolution (D1)", node.Text);
+			form.ReloadSettings();
+			Assert.Equal(4, Find<TreeView>(form, "tvParameters").Nodes.Count);
+			Assert.Equal(new[] { "640x480", "1280x720" }, sizes);
+			Assert.Equal(0, this._shown);
+			// With no entry selected, Save sends the value as it is; this camera refuses it.
+			node = Find<TreeView>(form, "tvParameters").Nodes.Find("Resolution", true)[0];
+			((ParamDefinition)node.Tag).Value = "4CIF";
+			Select(form, "tvParameters", "Resolution");
+			Editor<Button>(form).PerformClick();
+			Assert.Equal(1, this._shown);
+			Assert.Equal("D1", ((ParamDefinition)node.Tag).Value);
 		}
 
 		[Fact]
@@ -139,7 +154,7 @@ namespace VAPIXProtocol.Tests
 			Select(form, "tvParameters", "Enabled");
 			Assert.True(Editor<CheckBox>(form).Checked);
 			Select(form, "tvParameters", "Resolution");
-			Assert.Equal(new[] { "320x240 (QVGA)", "640x480 (VGA)", "1280x720 (HD)" }, Editor<ComboBox>(form).Items.Cast<string>());
+			Assert.Equal(new[] { "320x240 (QVGA)", "640x480 (VGA)", "1280x720 (HD)", "D1 (720x576)" }, Editor<ComboBox>(form).Items.Cast<string>());
 			Assert.Equal("640x480 (VGA)", Editor<ComboBox>(form).SelectedItem);
 			Select(form, "tvParameters", "Compression");
 			NumericUpDown number = Editor<NumericUpDown>(form);
@@ -166,13 +181,18 @@ namespace VAPIXProtocol.Tests
 		[Fact]
 		public void ARefusedSaveShowsTheErrorAndReadsTheValueBack()
 		{
+			this.Request("param.cgi?action=update&Image.I0.Text.String=Zone%3DA");
 			CameraConfiguration form = this.Open();
 			TreeNode node = Select(form, "tvParameters", "String");
 			Editor<TextBox>(form).Text = "longer than sixteen";
 			Editor<Button>(form).PerformClick();
 			Assert.Equal(1, this._shown);
-			Assert.Equal("Entrance", ((ParamDefinition)node.Tag).Value);
-			Assert.Equal("Overlay text (Entrance)", node.Text);
+			Assert.Equal("Zone=A", ((ParamDefinition)node.Tag).Value);
+			Assert.Equal("Overlay text (Zone=A)", node.Text);
+			// With the camera gone, the read-back fails too and shows its own error.
+			this._camera.Stop();
+			Editor<Button>(form).PerformClick();
+			Assert.Equal(3, this._shown);
 		}
 
 		[Fact]
