@@ -72,15 +72,15 @@ namespace VAPIXProtocol
 		/// </summary>
 		private string RequestCommand(string url, int timeout = 2000)
 		{
-			HttpWebRequest httpWebRequest = (HttpWebRequest)System.Net.WebRequest.Create(url);
+			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
 			httpWebRequest.Method = "GET";
 			httpWebRequest.Timeout = timeout;
 			httpWebRequest.Credentials = new NetworkCredential(this.UserName, this.Password);
 			WebResponse response = httpWebRequest.GetResponse();
 			Stream responseStream = response.GetResponseStream();
-			string str = new StreamReader(responseStream, System.Text.Encoding.UTF8).ReadToEnd();
+			string reply = new StreamReader(responseStream, System.Text.Encoding.UTF8).ReadToEnd();
 			response.Close();
-			return str;
+			return reply;
 		}
 
 		/// <summary>
@@ -116,20 +116,18 @@ namespace VAPIXProtocol
 					// A named resolution such as "D1" has no 'x' and gives no frame size.
 					if (paramDefinition.FullPath.EndsWith("Image.I0.Appearance.Resolution") && paramDefinition.Value.Contains("x"))
 					{
-						string[] strArrays = paramDefinition.Value.Split(new char[] { 'x' });
-						this.CamWidth = strArrays[0];
-						this.CamHeight = strArrays[1];
-						object camera = this.Camera;
+						string[] frameSize = paramDefinition.Value.Split(new char[] { 'x' });
+						this.CamWidth = frameSize[0];
+						this.CamHeight = frameSize[1];
 						if (this.OnFrameSizeChanged != null)
 						{
-							this.OnFrameSizeChanged(camera, EventArgs.Empty);
+							this.OnFrameSizeChanged(this.Camera, EventArgs.Empty);
 						}
 					}
 					// The AfterSelect handler finds the definition through Tag. Group nodes have
 					// no Tag and open no editor.
 					treeNode.Tag = paramDefinition;
-					TreeNode text = treeNode;
-					text.Text = string.Concat(text.Text, " (", paramDefinition.Value, ")");
+					treeNode.Text = string.Concat(treeNode.Text, " (", paramDefinition.Value, ")");
 				}
 			}
 		}
@@ -140,14 +138,12 @@ namespace VAPIXProtocol
 			{
 				// Clearing first means parameters the camera no longer lists disappear on reload.
 				this.tvParameters.Nodes.Clear();
-				string uRL = this.URL;
 				string slash = (this.URL.EndsWith("/") ? "" : "/");
-				string str = string.Concat(uRL, slash, "axis-cgi/param.cgi?action=listdefinitions&listformat=xmlschema");
-				string xml = this.RequestCommand(str, 2000);
+				string url = string.Concat(this.URL, slash, "axis-cgi/param.cgi?action=listdefinitions&listformat=xmlschema");
+				string xml = this.RequestCommand(url);
 				XmlDocument xmlDocument = new XmlDocument();
 				xmlDocument.LoadXml(xml);
-				XmlElement documentElement = xmlDocument.DocumentElement;
-				XmlNodeList childNodes = documentElement.ChildNodes;
+				XmlNodeList childNodes = xmlDocument.DocumentElement.ChildNodes;
 				// Only top-level group elements are added; other top-level elements are ignored.
 				for (int i = 0; i < childNodes.Count; i++)
 				{
@@ -183,16 +179,15 @@ namespace VAPIXProtocol
 		{
 			try
 			{
-				string uRL = this.URL;
 				string slash = (this.URL.EndsWith("/") ? "" : "/");
-				string str = string.Concat(uRL, slash, "axis-cgi/com/ptz.cgi?info=1&camera=1");
-				string str1 = this.RequestCommand(str, 2000);
-				StringReader stringReader = new StringReader(str1);
+				string url = string.Concat(this.URL, slash, "axis-cgi/com/ptz.cgi?info=1&camera=1");
+				string reply = this.RequestCommand(url);
+				StringReader stringReader = new StringReader(reply);
 				// Any reply containing "Error" counts as a failure. The check runs before Clear,
 				// so a failed fetch leaves the previous list in place.
-				if (str1.Contains("Error"))
+				if (reply.Contains("Error"))
 				{
-					throw new Exception(str1);
+					throw new Exception(reply);
 				}
 				this.tvPTZ.Nodes.Clear();
 				// The first four lines are skipped. The list ends at the first empty line, and
@@ -201,14 +196,14 @@ namespace VAPIXProtocol
 				stringReader.ReadLine();
 				stringReader.ReadLine();
 				stringReader.ReadLine();
-				string str2 = stringReader.ReadLine();
-				while (!string.IsNullOrEmpty(str2))
+				string line = stringReader.ReadLine();
+				while (!string.IsNullOrEmpty(line))
 				{
-					if (!str2.StartsWith(" "))
+					if (!line.StartsWith(" "))
 					{
-						this.AddCommand(str2);
+						this.AddCommand(line);
 					}
-					str2 = stringReader.ReadLine();
+					line = stringReader.ReadLine();
 				}
 			}
 			catch (Exception ex)
@@ -225,25 +220,22 @@ namespace VAPIXProtocol
 		{
 			try
 			{
-				string uRL = this.URL;
 				string slash = (this.URL.EndsWith("/") ? "" : "/");
-				string str = string.Concat(uRL, slash, "axis-cgi/param.cgi?action=update&", pd.FullPath, "=", Uri.EscapeDataString(pd.Value ?? ""));
-				string str1 = this.RequestCommand(str, 2000);
-				if (str1.Contains("Error"))
+				string url = string.Concat(this.URL, slash, "axis-cgi/param.cgi?action=update&", pd.FullPath, "=", Uri.EscapeDataString(pd.Value ?? ""));
+				string reply = this.RequestCommand(url);
+				if (reply.Contains("Error"))
 				{
-					throw new Exception(str1);
+					throw new Exception(reply);
 				}
-				TreeNode node = pd.Node;
-				node.Text = string.Concat(pd.NiceName, " (", pd.Value, ")");
+				pd.Node.Text = string.Concat(pd.NiceName, " (", pd.Value, ")");
 				if (pd.FullPath.EndsWith("Image.I0.Appearance.Resolution") && pd.Value.Contains("x"))
 				{
-					string[] strArrays = pd.Value.Split(new char[] { 'x' });
-					this.CamWidth = strArrays[0];
-					this.CamHeight = strArrays[1];
-					object camera = this.Camera;
+					string[] frameSize = pd.Value.Split(new char[] { 'x' });
+					this.CamWidth = frameSize[0];
+					this.CamHeight = frameSize[1];
 					if (this.OnFrameSizeChanged != null)
 					{
-						this.OnFrameSizeChanged(camera, EventArgs.Empty);
+						this.OnFrameSizeChanged(this.Camera, EventArgs.Empty);
 					}
 				}
 			}
@@ -252,12 +244,11 @@ namespace VAPIXProtocol
 				MessageBox.Show(ex.Message);
 				try
 				{
-					string uRL1 = this.URL;
-					string slash1 = (this.URL.EndsWith("/") ? "" : "/");
+					string slash = (this.URL.EndsWith("/") ? "" : "/");
 					// The reply is split at its first '=' and the rest is taken, so
 					// "Image.I0.Appearance.Resolution=640x480" gives "640x480".
-					string[] strArrays1 = this.RequestCommand(string.Concat(uRL1, slash1, "axis-cgi/param.cgi?action=list&group=", pd.FullPath), 2000).Split(new char[] { '=' }, 2);
-					pd.Value = strArrays1[1];
+					string[] nameAndValue = this.RequestCommand(string.Concat(this.URL, slash, "axis-cgi/param.cgi?action=list&group=", pd.FullPath)).Split(new char[] { '=' }, 2);
+					pd.Value = nameAndValue[1];
 				}
 				catch (Exception ex1)
 				{
@@ -270,14 +261,13 @@ namespace VAPIXProtocol
 		{
 			try
 			{
-				string uRL = this.URL;
 				string slash = (this.URL.EndsWith("/") ? "" : "/");
-				string str = string.Concat(uRL, slash, cb.GetCommandUri(this.pValues), "&camera=1");
+				string url = string.Concat(this.URL, slash, cb.GetCommandUri(this.pValues), "&camera=1");
 				// Commands get 4000 ms, twice the timeout used for parameter requests.
-				string str1 = this.RequestCommand(str, 4000);
-				if (str1.Contains("Error"))
+				string reply = this.RequestCommand(url, 4000);
+				if (reply.Contains("Error"))
 				{
-					throw new Exception(str1);
+					throw new Exception(reply);
 				}
 			}
 			catch (Exception ex)
@@ -330,10 +320,10 @@ namespace VAPIXProtocol
 			if (e.Node != null)
 			{
 				this.pValues.Controls.Clear();
-				ParamDefinition tag = e.Node.Tag as ParamDefinition;
-				if (tag != null)
+				ParamDefinition paramDefinition = e.Node.Tag as ParamDefinition;
+				if (paramDefinition != null)
 				{
-					tag.CreateEditor(this.pValues);
+					paramDefinition.CreateEditor(this.pValues);
 				}
 			}
 		}
@@ -343,10 +333,10 @@ namespace VAPIXProtocol
 			if (e.Node != null)
 			{
 				this.pValues.Controls.Clear();
-				CmdBase tag = e.Node.Tag as CmdBase;
-				if (tag != null)
+				CmdBase cmdBase = e.Node.Tag as CmdBase;
+				if (cmdBase != null)
 				{
-					tag.CreateUI(this.pValues);
+					cmdBase.CreateUI(this.pValues);
 				}
 			}
 		}
