@@ -76,20 +76,20 @@ namespace VAPIXProtocol
 				}
 				// Any non-empty readonly attribute, whatever its text, makes the parameter
 				// read-only.
-				string attribute = childNode.GetAttribute("readonly");
-				if (!string.IsNullOrEmpty(attribute))
+				string readOnly = childNode.GetAttribute("readonly");
+				if (!string.IsNullOrEmpty(readOnly))
 				{
 					this.ReadOnly = true;
 				}
 				// DataType takes the name of each child in turn, so the last child wins. A type
 				// not handled below keeps its name but gets no limits.
-				foreach (XmlElement elementFromHref in childNode.ChildNodes)
+				foreach (XmlElement typeElement in childNode.ChildNodes)
 				{
-					this.DataType = elementFromHref.Name;
-					if (string.Compare(elementFromHref.Name, "string", true) == 0)
+					this.DataType = typeElement.Name;
+					if (string.Compare(typeElement.Name, "string", true) == 0)
 					{
-						string attribute1 = elementFromHref.GetAttribute("maxlen");
-						if (string.IsNullOrEmpty(attribute1))
+						string maxLen = typeElement.GetAttribute("maxlen");
+						if (string.IsNullOrEmpty(maxLen))
 						{
 							// 0 means no limit, and the editor then leaves the TextBox MaxLength
 							// unset.
@@ -97,55 +97,51 @@ namespace VAPIXProtocol
 						}
 						else
 						{
-							this.MaxLen = int.Parse(attribute1);
+							this.MaxLen = int.Parse(maxLen);
 						}
 					}
-					else if (string.Compare(elementFromHref.Name, "bool", true) == 0)
+					else if (string.Compare(typeElement.Name, "bool", true) == 0)
 					{
-						this.TrueValue = elementFromHref.GetAttribute("true");
-						this.FalseValue = elementFromHref.GetAttribute("false");
+						this.TrueValue = typeElement.GetAttribute("true");
+						this.FalseValue = typeElement.GetAttribute("false");
 					}
-					else if (string.Compare(elementFromHref.Name, "int", true) == 0)
+					else if (string.Compare(typeElement.Name, "int", true) == 0)
 					{
-						string attribute2 = elementFromHref.GetAttribute("max");
-						if (string.IsNullOrEmpty(attribute2))
+						string max = typeElement.GetAttribute("max");
+						if (string.IsNullOrEmpty(max))
 						{
 							// A missing max or min widens the range to the full int range used by
 							// the NumericUpDown.
-							this.MaxValue = 2147483647;
+							this.MaxValue = int.MaxValue;
 						}
 						else
 						{
-							this.MaxValue = int.Parse(attribute2);
+							this.MaxValue = int.Parse(max);
 						}
-						string str = elementFromHref.GetAttribute("min");
-						if (string.IsNullOrEmpty(str))
+						string min = typeElement.GetAttribute("min");
+						if (string.IsNullOrEmpty(min))
 						{
-							this.MinValue = -2147483648;
+							this.MinValue = int.MinValue;
 						}
 						else
 						{
-							this.MinValue = int.Parse(str);
+							this.MinValue = int.Parse(min);
 						}
 					}
-					else if (string.Compare(elementFromHref.Name, "enum", true) != 0)
-					{
-						continue;
-					}
-					else
+					else if (string.Compare(typeElement.Name, "enum", true) == 0)
 					{
 						this.AllowedValues = new List<KeyValuePair<string, string>>();
-						XmlNodeList childNodes = elementFromHref.ChildNodes;
+						XmlNodeList childNodes = typeElement.ChildNodes;
 						for (int i = 0; i < childNodes.Count; i++)
 						{
-							XmlElement item = (XmlElement)childNodes[i];
-							if (string.Compare(item.Name, "entry", true) != 0)
+							XmlElement entry = (XmlElement)childNodes[i];
+							if (string.Compare(entry.Name, "entry", true) != 0)
 							{
 								continue;
 							}
 							// Key is the raw value sent to the camera and Value is the display
 							// text, which falls back to the raw value.
-							this.AllowedValues.Add(new KeyValuePair<string, string>(item.GetAttribute("value"), (string.IsNullOrEmpty(item.GetAttribute("niceValue")) ? item.GetAttribute("value") : item.GetAttribute("niceValue"))));
+							this.AllowedValues.Add(new KeyValuePair<string, string>(entry.GetAttribute("value"), (string.IsNullOrEmpty(entry.GetAttribute("niceValue")) ? entry.GetAttribute("value") : entry.GetAttribute("niceValue"))));
 						}
 					}
 				}
@@ -198,26 +194,26 @@ namespace VAPIXProtocol
 				else if (string.Compare(this.DataType, "ip", true) == 0)
 				{
 					button.Click += new EventHandler(this.SaveIPTextClick);
-					Label label1 = new Label()
+					Label label = new Label()
 					{
 						AutoSize = true,
 						Font = new Font("Arial", 9f, FontStyle.Bold),
 						Text = UIResources.LAB_VALUE
 					};
-					container.Controls.Add(label1);
-					label1.Left = 16;
-					label1.Top = (container.Height - label1.Height) / 2;
-					TextBox str = new TextBox()
+					container.Controls.Add(label);
+					label.Left = 16;
+					label.Top = (container.Height - label.Height) / 2;
+					TextBox textBox = new TextBox()
 					{
 						Text = this._value,
 						Name = "txtValue"
 					};
-					container.Controls.Add(str);
-					str.Width = (int)(container.Width * 0.3);
-					str.Text = this._value;
-					str.Left = label1.Right + 4;
-					str.Top = (container.Height - str.Height) / 2;
-					str.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+					container.Controls.Add(textBox);
+					textBox.Width = (int)(container.Width * 0.3);
+					textBox.Text = this._value;
+					textBox.Left = label.Right + 4;
+					textBox.Top = (container.Height - textBox.Height) / 2;
+					textBox.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 				}
 				else if (string.Compare(this.DataType, "bool", true) == 0)
 				{
@@ -239,15 +235,15 @@ namespace VAPIXProtocol
 				else if (string.Compare(this.DataType, "enum", true) == 0)
 				{
 					button.Click += new EventHandler(this.SaveEnumClick);
-					Label label2 = new Label()
+					Label label = new Label()
 					{
 						AutoSize = true,
 						Font = new Font("Arial", 9f, FontStyle.Bold),
 						Text = UIResources.LAB_VALUE
 					};
-					container.Controls.Add(label2);
-					label2.Left = 16;
-					label2.Top = (container.Height - label2.Height) / 2;
+					container.Controls.Add(label);
+					label.Left = 16;
+					label.Top = (container.Height - label.Height) / 2;
 					ComboBox comboBox = new ComboBox()
 					{
 						Name = "cbValue",
@@ -265,7 +261,7 @@ namespace VAPIXProtocol
 						comboBox.SelectedItem = allowedValue.Value;
 					}
 					container.Controls.Add(comboBox);
-					comboBox.Left = label2.Right + 4;
+					comboBox.Left = label.Right + 4;
 					comboBox.Width = (int)(container.Width * 0.3);
 					comboBox.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 					comboBox.Top = (container.Height - comboBox.Height) / 2;
@@ -273,20 +269,20 @@ namespace VAPIXProtocol
 				else if (string.Compare(this.DataType, "int", true) == 0)
 				{
 					button.Click += new EventHandler(this.SaveIntClick);
-					Label label3 = new Label()
+					Label label = new Label()
 					{
 						AutoSize = true,
 						Font = new Font("Arial", 9f, FontStyle.Bold),
 						Text = UIResources.LAB_VALUE
 					};
-					container.Controls.Add(label3);
-					label3.Left = 16;
-					label3.Top = (container.Height - label3.Height) / 2;
+					container.Controls.Add(label);
+					label.Left = 16;
+					label.Top = (container.Height - label.Height) / 2;
 					NumericUpDown numericUpDown = new NumericUpDown()
 					{
 						Name = "udValue",
-						Minimum = (decimal)this.MinValue,
-						Maximum = (decimal)this.MaxValue
+						Minimum = this.MinValue,
+						Maximum = this.MaxValue
 					};
 					// A value that is not numeric, or is outside Minimum..Maximum, makes these
 					// calls throw, and the editor falls back to Minimum.
@@ -299,32 +295,32 @@ namespace VAPIXProtocol
 						numericUpDown.Value = numericUpDown.Minimum;
 					}
 					container.Controls.Add(numericUpDown);
-					numericUpDown.Left = label3.Right + 4;
+					numericUpDown.Left = label.Right + 4;
 					numericUpDown.Width = 100;
 					numericUpDown.Top = (container.Height - numericUpDown.Height) / 2;
 					// Shows the allowed range, e.g. "(0, 100)".
-					label3 = new Label()
+					Label rangeLabel = new Label()
 					{
 						AutoSize = true,
 						Text = string.Concat("(", this.MinValue.ToString(), ", ", this.MaxValue.ToString(), ")")
 					};
-					container.Controls.Add(label3);
-					label3.Left = numericUpDown.Right + 4;
-					label3.Top = (container.Height - label3.Height) / 2;
+					container.Controls.Add(rangeLabel);
+					rangeLabel.Left = numericUpDown.Right + 4;
+					rangeLabel.Top = (container.Height - rangeLabel.Height) / 2;
 				}
 			}
 			else
 			{
 				// Read-only parameters get a plain label and no Save button.
-				Label label4 = new Label()
+				Label label = new Label()
 				{
 					AutoSize = true,
 					Font = new Font("Arial", 9f, FontStyle.Bold),
 					Text = this._value
 				};
-				container.Controls.Add(label4);
-				label4.Left = 16;
-				label4.Top = (container.Height - label4.Height) / 2;
+				container.Controls.Add(label);
+				label.Left = 16;
+				label.Top = (container.Height - label.Height) / 2;
 			}
 		}
 
@@ -334,13 +330,13 @@ namespace VAPIXProtocol
 		/// </summary>
 		private void SaveBoolClick(object sender, EventArgs e)
 		{
-			Button vs = sender as Button;
-			if (vs != null)
+			Button button = sender as Button;
+			if (button != null)
 			{
-				foreach (Control control in vs.Parent.Controls)
+				foreach (Control control in button.Parent.Controls)
 				{
 					CheckBox checkBox = control as CheckBox;
-					if ((checkBox == null ? true : !(checkBox.Name == "cbValue")))
+					if (checkBox == null || checkBox.Name != "cbValue")
 					{
 						continue;
 					}
@@ -362,13 +358,13 @@ namespace VAPIXProtocol
 
 		private void SaveEnumClick(object sender, EventArgs e)
 		{
-			Button vs = sender as Button;
-			if (vs != null)
+			Button button = sender as Button;
+			if (button != null)
 			{
-				foreach (Control control in vs.Parent.Controls)
+				foreach (Control control in button.Parent.Controls)
 				{
 					ComboBox comboBox = control as ComboBox;
-					if ((comboBox == null ? true : !(comboBox.Name == "cbValue")))
+					if (comboBox == null || comboBox.Name != "cbValue")
 					{
 						continue;
 					}
@@ -393,13 +389,13 @@ namespace VAPIXProtocol
 
 		private void SaveIntClick(object sender, EventArgs e)
 		{
-			Button vs = sender as Button;
-			if (vs != null)
+			Button button = sender as Button;
+			if (button != null)
 			{
-				foreach (Control control in vs.Parent.Controls)
+				foreach (Control control in button.Parent.Controls)
 				{
 					NumericUpDown numericUpDown = control as NumericUpDown;
-					if ((numericUpDown == null ? true : !(numericUpDown.Name == "udValue")))
+					if (numericUpDown == null || numericUpDown.Name != "udValue")
 					{
 						continue;
 					}
@@ -415,19 +411,19 @@ namespace VAPIXProtocol
 
 		private void SaveIPTextClick(object sender, EventArgs e)
 		{
-			Button vs = sender as Button;
-			if (vs != null)
+			Button button = sender as Button;
+			if (button != null)
 			{
-				foreach (Control control in vs.Parent.Controls)
+				foreach (Control control in button.Parent.Controls)
 				{
-					TextBox value = control as TextBox;
+					TextBox textBox = control as TextBox;
 					// Text that is not a valid IP address leaves the old value, and OnSave still
 					// sends that old value.
-					if (value == null || !(value.Name == "txtValue") || !IPAddress.TryParse(value.Text, out IPAddress _))
+					if (textBox == null || textBox.Name != "txtValue" || !IPAddress.TryParse(textBox.Text, out IPAddress _))
 					{
 						continue;
 					}
-					this._value = value.Text;
+					this._value = textBox.Text;
 				}
 				if (this.OnSave != null)
 				{
@@ -438,17 +434,17 @@ namespace VAPIXProtocol
 
 		private void SaveTextClick(object sender, EventArgs e)
 		{
-			Button vs = sender as Button;
-			if (vs != null)
+			Button button = sender as Button;
+			if (button != null)
 			{
-				foreach (Control control in vs.Parent.Controls)
+				foreach (Control control in button.Parent.Controls)
 				{
-					TextBox value = control as TextBox;
-					if ((value == null ? true : !(value.Name == "txtValue")))
+					TextBox textBox = control as TextBox;
+					if (textBox == null || textBox.Name != "txtValue")
 					{
 						continue;
 					}
-					this._value = value.Text;
+					this._value = textBox.Text;
 				}
 				if (this.OnSave != null)
 				{
