@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using System.Xml.XPath;
-
 using VAPIXProtocol.Properties;
 
 namespace VAPIXProtocol.Commands

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-using System.Xml.XPath;
-
 using VAPIXProtocol.Properties;
 
 namespace VAPIXProtocol.Commands
